@@ -1,0 +1,8 @@
+public enum EnvironmentTerrain 
+{
+  None,
+  Forest1,
+  Forest2,
+  Forest3,
+  Water,
+}

@@ -89,6 +89,14 @@ namespace UnityEngine
             return value;
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            var found = new List<T>();
+            foreach (GameObject go in GameObject.all)
+                if (go.activeInHierarchy && go.GetComponent<T>() != null) found.Add(go.GetComponent<T>());
+            return found.ToArray();
+        }
+
         /// <summary>Keeps the object (a component keeps its GameObject) when a level loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {

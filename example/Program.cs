@@ -80,6 +80,7 @@ public class Host
                 Console.Error.WriteLine("unknown action: " + action);
                 break;
         }
+        if (!GameGUIFSM.Instance) PlayerLoop.Frame();
         return Screen();
     }
 

@@ -281,10 +281,10 @@ public static class Scene
             { UIButtonTests.UIButtonType.Jump, new float[] { Ride, 0, -4 } },
             { UIButtonTests.UIButtonType.Right, new float[] { Ride, 1.1f, -4.6f } },
             { UIButtonTests.UIButtonType.Left, new float[] { Ride, -1.1f, -4.6f } },
-            { UIButtonTests.UIButtonType.Restart, new float[] { Ride, -2, -2 } },
-            { UIButtonTests.UIButtonType.Home, new float[] { Ride, 0, -2 } },
-            { UIButtonTests.UIButtonType.Car, new float[] { Ride, 2, -2 } },
-            { UIButtonTests.UIButtonType.Next, new float[] { Ride, 0, -3 } },
+            { UIButtonTests.UIButtonType.Restart, new float[] { Ride, -2, -4 } },
+            { UIButtonTests.UIButtonType.Home, new float[] { Ride, 0, -4 } },
+            { UIButtonTests.UIButtonType.Car, new float[] { Ride, 2, -4 } },
+            { UIButtonTests.UIButtonType.Next, new float[] { Ride, 0, -5 } },
             { UIButtonTests.UIButtonType.BuyGas, new float[] { Ride, -1, -1.5f } },
             { UIButtonTests.UIButtonType.Skip, new float[] { Ride, 1, -1.5f } },
             { UIButtonTests.UIButtonType.Resume, new float[] { Pause, 0, 1 } },
@@ -297,8 +297,9 @@ public static class Scene
         {
             UIButtonTests.UIButtonType type = place.Key;
             Transform parent = type >= UIButtonTests.UIButtonType.BuyGas && type <= UIButtonTests.UIButtonType.Skip ? gui.BuyGas.transform
-                : type <= UIButtonTests.UIButtonType.Banana && type != UIButtonTests.UIButtonType.Restart
-                && type != UIButtonTests.UIButtonType.Resume ? inGame.transform : ui;
+                : type == UIButtonTests.UIButtonType.Restart || type == UIButtonTests.UIButtonType.Home || type == UIButtonTests.UIButtonType.Car
+                || type == UIButtonTests.UIButtonType.Next ? gui.currentScoreBG.transform
+                : type <= UIButtonTests.UIButtonType.Banana && type != UIButtonTests.UIButtonType.Resume ? inGame.transform : ui;
             GameObject button = Obj(type.ToString(), parent, place.Value[1], place.Value[2], parent == ui ? 5 : 0, (int)place.Value[0],
                 type != UIButtonTests.UIButtonType.Resume);
             Box(button, false, 1, 0.6f, 0.2f);

@@ -729,7 +729,7 @@ public class GameGUIFSM : MonoBehaviour
             if (TotalCoinsCollected >= BuyGasCoins)
             {
                 
-                TotalCoinsCollected -= BuyGasCoins - CoinsCollected;
+                TotalCoinsCollected -= BuyGasCoins;
                 CoinsCollected = 0;
             }
             BuyGasCoins += 1000;
@@ -743,7 +743,6 @@ public class GameGUIFSM : MonoBehaviour
 
         BuyGas.SetActive(false);
         GasCount += 1000;
-        TotalCoinsCollected =TotalCoinsCollected +  CoinsCollected;
         bike.LetGo();
 
         uiElements[3].enabled = true;

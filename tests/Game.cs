@@ -15,10 +15,13 @@ using Xunit;
 public abstract class Game
 {
     static List<KeyValuePair<FieldInfo, object>> statics;
-    protected readonly Host host;
-    protected readonly StringWriter log = new StringWriter();
+    protected Host host;
+    protected StringWriter log;
 
-    protected Game(string prefs = "")
+    protected Game() { Fresh(""); }
+
+    /// <summary>A new run of the program on a PlayerPrefs file that holds these lines.</summary>
+    protected void Fresh(string prefs)
     {
         var fields = new[] { typeof(GameGUIFSM), typeof(GameObject) }.SelectMany(t => t.Assembly.GetTypes())
             .Where(t => !t.IsGenericTypeDefinition && !t.IsDefined(typeof(CompilerGeneratedAttribute), false))
@@ -35,7 +38,7 @@ public abstract class Game
         string file = Path.GetTempFileName();
         File.WriteAllText(file, prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS", file);
-        Console.SetError(log);
+        Console.SetError(log = new StringWriter());
         host = new Host();
     }
 
@@ -49,6 +52,15 @@ public abstract class Game
 
     /// <summary>Play, OK on car 0, and the 2 s until the game runs.</summary>
     protected string Ride() { return Do("tap Play", "tap OK", "wait 2.1"); }
+
+    /// <summary>A ride on this much gas that runs dry, is skipped, and ends.</summary>
+    protected string EndRide(int gas = 1000)
+    {
+        Gui.GasCount = gas;
+        Ride();
+        for (int i = 0; i < 30 && !Gui.BuyGas.activeSelf; i++) Do("wait 1");
+        return Do("tap Skip", "wait 4");
+    }
 
     protected static GameGUIFSM Gui { get { return GameGUIFSM.Instance; } }
     protected static BikeFSM Bike { get { return Gui.bike; } }

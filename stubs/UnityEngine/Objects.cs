@@ -62,7 +62,7 @@ namespace UnityEngine
                 bool engine = type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }

@@ -58,8 +58,15 @@ public abstract class Game
     {
         Gui.GasCount = gas;
         Ride();
-        for (int i = 0; i < 30 && !Gui.BuyGas.activeSelf; i++) Do("wait 1");
+        RunDry();
         return Do("tap Skip", "wait 4");
+    }
+
+    /// <summary>Plays until the gas has run out and the Buy Gas panel shows.</summary>
+    protected string RunDry()
+    {
+        for (int i = 0; i < 40 && !Gui.BuyGas.activeSelf; i++) Do("wait 1");
+        return host.Screen();
     }
 
     protected static GameGUIFSM Gui { get { return GameGUIFSM.Instance; } }

@@ -343,6 +343,7 @@ public static class Scene
         gui.Vehicle_Go_ExploreEffect = Obj("ExplosionGo", null, 0, 0, 0, 0, false);
         gui.VehicleExploreTexture = new Texture();
         gui.PoliceVehicleExploreTexture = new Texture();
+        gui.OffsetPoliceChukPoschild = new List<Vector3>();
         gui.ChunksPolice = Many(10, i => Chunks("PoliceChunks", false));
         gui.Vees = Many(10, i => Obj("Vee", null, 0, 0.2f, 0, 0, false));
         gui.VeeGos = Many(10, i => Obj("VeeGo", null, 0, 0.2f, 0, 0, false));

@@ -39,6 +39,7 @@ public abstract class Game
         File.WriteAllText(file, prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS", file);
         Console.SetError(log = new StringWriter());
+        UnityEngine.Random.seed = 7;
         host = new Host();
     }
 

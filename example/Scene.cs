@@ -225,9 +225,6 @@ public static class Scene
         gui.CheckPoint = Obj("CheckPoint", null, 0, 0, 2900);
 
         gui.carsToSelect = Many(5, i => Obj("SelectCar" + i, ui, 0, 0, 0, Cars, false));
-        var rotator = Add<CarRotator>(gui.carsToSelect[0]);
-        rotator.CanRotate = true;
-        rotator.RotationSpeed = 10;
         gui.Base = Obj("Base", ui, 0, -1, 6, Cars).transform;
         gui.Lock = Text("Lock", ui, 0, 0, "Lock", Cars, false).gameObject;
         gui.UnlockText = Text("UnlockText", ui, 0, -2, "", Cars);
@@ -361,6 +358,9 @@ public static class Scene
         // Look and feel
         GameObject menuCar = Obj("MenuCar", ui, 0, 2.5f, 5, Menu);
         Add<CarMovement>(menuCar);
+        var rotator = Add<CarRotator>(menuCar);
+        rotator.CanRotate = true;
+        rotator.RotationSpeed = 10;
         Add<resolution>(Obj("MenuPanel", ui, 0, 0, 7, Menu));
         Add<LoadingScreenResolution>(Obj("LoadingBar", ui, 0, -4.5f, 7, Menu));
         Add<OtherScreenResolution>(Obj("OtherPanel", ui, 0, 0, 7, Pause));

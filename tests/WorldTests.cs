@@ -47,12 +47,11 @@ public class WorldTests : Game
         Do("wait 10");
         Assert.InRange(road.GetFloat("_Curvature"), -0.0005f, -0.0004f);
         Assert.Equal(0, road.GetFloat("_CurvatureX"));
+        Assert.True(Find("ShaderController").renderer.material.vectors["_QOffset"].y < -20);
         Do("wait 10");
         Assert.InRange(road.GetFloat("_Curvature"), -0.00002f, 0.00002f);
         Do("wait 53");
         Assert.InRange(road.GetFloat("_CurvatureX"), -0.0004f, -0.0003f);
-        Vector4 offset = Find("ShaderController").renderer.material.vectors["_QOffset"];
-        Assert.True(offset.y > 0);
     }
 
     [Fact]

@@ -133,7 +133,8 @@ public class Host
     static void Contact(GameObject a, GameObject b)
     {
         Collider ca = a.collider, cb = b.collider;
-        if (ca.isTrigger || cb.isTrigger)
+        if (ca == null || cb == null) Console.Error.WriteLine("a contact needs two colliders");
+        else if (ca.isTrigger || cb.isTrigger)
         {
             a.SendMessage("OnTriggerEnter", cb);
             b.SendMessage("OnTriggerEnter", ca);

@@ -19,7 +19,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            var source = (GameObject)original;
             var map = new Dictionary<object, object>();
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject copy = CloneTree(source, null, map, pairs);
@@ -27,7 +27,7 @@ namespace UnityEngine
             foreach (var pair in pairs)
                 CopyFields(pair.Key, pair.Value, map);
             PlayerLoop.AwakeTree(copy);
-            return original is GameObject ? copy : (Object)map[original];
+            return copy;
         }
 
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map,
@@ -124,8 +124,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfField; } }
@@ -212,9 +210,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
         public Renderer renderer { get { return owner.renderer; } }
         public Rigidbody rigidbody { get { return owner.rigidbody; } }
         public Collider collider { get { return owner.collider; } }

@@ -74,7 +74,6 @@ namespace UnityEngine
         public Collider collider;
         public Collision(Collider other) { collider = other; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct Ray
@@ -87,7 +86,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
     }
 
     public static class Physics
@@ -106,7 +104,7 @@ namespace UnityEngine
                     || !Slab(ray.origin.y, ray.direction.y, c.y - half.y, c.y + half.y, ref near, ref far)
                     || !Slab(ray.origin.z, ray.direction.z, c.z - half.z, c.z + half.z, ref near, ref far)
                     || near >= hitInfo.distance) continue;
-                hitInfo = new RaycastHit { collider = box, distance = near, point = ray.origin + ray.direction * near };
+                hitInfo = new RaycastHit { collider = box, distance = near };
             }
             return hitInfo.collider != null;
         }

@@ -121,7 +121,7 @@ public class WorldTests : Game
         Assert.NotEqual(body, Bike.CarstoRide[0].transform.localPosition);
         Assert.Equal(Mathf.Cos(Time.time * 0.4f), Find("MenuCar").transform.localPosition.x, 0.01f);
         Assert.Equal(Time.time, Find("RoadLines").renderer.material.mainTextureOffset.x, 0.01f);
-        Assert.True(Find("Sky").renderer.material.offsets["_MainTex"].x > 4);
+        Assert.True(Find("Sky").renderer.material.mainTextureOffset.x > 4);
         Do("hit Magnet");
         Transform magnet = Bike.transform.FindChild("PlayerMagnet");
         spun = magnet.eulerAngles.y;

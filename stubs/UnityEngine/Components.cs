@@ -20,13 +20,12 @@ namespace UnityEngine
         public Vector2 mainTextureOffset;
         public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-        public readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
+        /// <summary>Only the main texture ("_MainTex") is called for; it is mainTextureOffset.</summary>
         public void SetTextureOffset(string name, Vector2 offset)
         {
-            offsets[name] = offset;
             if (name == "_MainTex") mainTextureOffset = offset;
         }
     }

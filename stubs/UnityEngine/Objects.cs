@@ -93,7 +93,10 @@ namespace UnityEngine
         {
             var found = new List<T>();
             foreach (GameObject go in GameObject.all)
-                if (go.activeInHierarchy && go.GetComponent<T>() != null) found.Add(go.GetComponent<T>());
+            {
+                T c = go.GetComponent<T>();
+                if (c != null && go.activeInHierarchy) found.Add(c);
+            }
             return found.ToArray();
         }
 
@@ -277,7 +280,7 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
@@ -316,7 +319,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal bool stopped, done, endOfFrame;
+        internal bool stopped, endOfFrame;
         internal float resumeAt;
         internal int resumeFrame;
     }

@@ -134,6 +134,7 @@ public class Host
     {
         Collider ca = a.collider, cb = b.collider;
         if (ca == null || cb == null) Console.Error.WriteLine("a contact needs two colliders");
+        else if (!ca.enabled || !cb.enabled) Console.Error.WriteLine("a collider is off: no contact");
         else if (ca.isTrigger || cb.isTrigger)
         {
             a.SendMessage("OnTriggerEnter", cb);

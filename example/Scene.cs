@@ -135,8 +135,11 @@ public static class Scene
         endTrigger.vehicleManager = vm;
         vm.playerBike = bikeGo;
         vm.trafficDensity = 8;
-        string[] traffic = { "Police1", "Police2", "Police3", "CivicBlue", "CivicRed", "CivicWhite", "CivicGreen",
-            "TruckBlack", "TruckBlue", "TruckRed", "TruckYellow", "TruckRedWhite", "MiniTruck1", "MiniTruck2", "MiniTruck3", "Ramp1" };
+        // Three times trafficDensity: the placement draws until it finds a free vehicle.
+        string[] traffic = { "Police1", "Police2", "Police3", "Police4", "CivicBlue", "CivicRed", "CivicWhite", "CivicGreen",
+            "CivicBlack", "CivicSilver", "TruckBlack", "TruckBlue", "TruckBlueWhite", "TruckBlackMeroon", "TruckRed",
+            "TruckRedWhite", "TruckYellow", "MiniTruck1", "MiniTruck2", "MiniTruck3", "MiniTruck4", "MiniTruck5",
+            "MiniTruck6", "MiniTruck7" };
         for (int i = 0; i < traffic.Length; i++)
             vm.vehicles.Add(Vehicle(traffic[i], vm, bike, -20, -100 - 20 * i, false).gameObject);
         var policeRef = Vehicle("ChasePolice", vm, bike, 0, -200, false);
@@ -303,19 +306,16 @@ public static class Scene
             Add<Renderer>(button);
             var b = Add<UIButtonTests>(button);
             b.button = type;
+            b.UI = type == UIButtonTests.UIButtonType.Touch;
+            if (type == UIButtonTests.UIButtonType.Play || type == UIButtonTests.UIButtonType.MoreGames) button.tag = "GlowUI";
             b.fsm = gui;
             b.bikefsm = bike;
             buttons[type] = button;
         }
-        GameObject touchArea = Obj("TouchArea", inGame.transform, 0, -1, 0, Ride);
-        Box(touchArea, false, 4, 3, 0.2f);
-        var touch = Add<UIButtonTests>(touchArea);
-        touch.UI = true;
-        touch.fsm = gui;
-        touch.bikefsm = bike;
         gui.uiElements = new[] { buttons[UIButtonTests.UIButtonType.Banana].collider as BoxCollider,
             buttons[UIButtonTests.UIButtonType.Pause].collider as BoxCollider,
-            buttons[UIButtonTests.UIButtonType.Resume].collider as BoxCollider, touchArea.collider as BoxCollider };
+            buttons[UIButtonTests.UIButtonType.Resume].collider as BoxCollider,
+            buttons[UIButtonTests.UIButtonType.Touch].collider as BoxCollider };
         foreach (BoxCollider element in gui.uiElements) element.enabled = false;
         gui.SelcctiobButtons = new[] { buttons[UIButtonTests.UIButtonType.MoveLeft], buttons[UIButtonTests.UIButtonType.MoveRight],
             buttons[UIButtonTests.UIButtonType.OK] };
@@ -323,8 +323,8 @@ public static class Scene
             buttons[UIButtonTests.UIButtonType.Car] };
 
         // Pools, effects and chunk prefabs
-        gui.Missile = Bullet("Missile", bike, false);
-        gui.Missilescollection = Many(13, i => Bullet("Bullet", bike, false));
+        gui.Missile = Bullet("Missile", bike);
+        gui.Missilescollection = Many(13, i => Bullet("Bullet", bike));
         gui.GasCans = Many(5, i =>
         {
             GameObject can = Obj("GasCan", null, 0, 1.2f, 0, 0, false);
@@ -376,7 +376,7 @@ public static class Scene
     {
         GameObject go = Obj(name, null, x, 0, z, LayerMask.NameToLayer("ObstacleLayer"), !blocker);
         go.tag = blocker || name.Contains("Police") ? "Police" : name.StartsWith("Civic") ? "Civic"
-            : name.StartsWith("Truck") ? "Truck" : name.StartsWith("Mini") ? "MiniTruck" : "Ramp";
+            : name.StartsWith("Truck") ? "Truck" : "MiniTruck";
         Body(go, true).constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotation;
         Box(go, false, 2.4f, 2, 5);
         var v = Add<Vehicle>(go);
@@ -414,9 +414,9 @@ public static class Scene
         return group;
     }
 
-    static GameObject Bullet(string name, BikeFSM bike, bool active)
+    static GameObject Bullet(string name, BikeFSM bike)
     {
-        GameObject go = Obj(name, null, 0, 1, 0, LayerMask.NameToLayer("Bullet"), active);
+        GameObject go = Obj(name, null, 0, 1, 0, LayerMask.NameToLayer("Bullet"), false);
         Body(go, true);
         Box(go, false, 0.3f, 0.3f, 1);
         var bullet = Add<Bullet>(go);

@@ -322,6 +322,7 @@ public class GameGUIFSM : MonoBehaviour
             else
             {
                 PlayerPrefs.SetInt("HiScore", 100);
+                hiScore = 100;
                 Debug.Log("New HiScore has been created and saved to safe location! " + GetHiScore());
             }
 

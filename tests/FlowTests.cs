@@ -11,14 +11,27 @@ public class FlowTests : Game
         Assert.StartsWith("menu |", host.Screen());
         Assert.Equal("500", Gui.hightScoreMesh.text);
         Assert.Equal(42, Gui.TotalCoinsCollected);
-        Assert.Contains("TotalCoinsCarScreen=42", Do("tap Play"));
+
+        GameObject play = Find("Play");
+        Do("hold Play");
+        Assert.False(play.renderer.enabled);
+        Assert.True(Gui.GlowUI.activeSelf);
+        Assert.Equal(Scene.Menu, Gui.GlowUI.layer);
+        Assert.Equal(play.transform.position, Gui.GlowUI.transform.position);
+        Assert.Contains("TotalCoinsCarScreen=42", Do("release"));
+        Assert.True(play.renderer.enabled);
+        Assert.False(Gui.GlowUI.activeSelf);
     }
 
     [Fact]
     public void FirstRunCreatesHiScoreAndCoins()
     {
         Assert.Equal(100, Pref("HiScore"));
+        Assert.True(PlayerPrefs.HasKey("Coins"));
         Assert.Equal(0, Pref("Coins"));
+        Ride();
+        Do("wait 1", "tap Pause", "tap PauseHome");
+        Assert.Equal(100, Pref("HiScore"));
     }
 
     [Fact]
@@ -64,7 +77,7 @@ public class FlowTests : Game
         Assert.StartsWith("ride |", line);
         Assert.True(Bike.CarstoRide[0].activeSelf);
         Assert.Equal(new Vector3(2.6f, 2, 7.2f), ((BoxCollider)Bike.collider).size);
-        Assert.Equal("shown at the top", AdmofiAndroid.banner);
+        Assert.Contains("Admofi: banner shown at the top", log.ToString());
         Assert.True(GameGUIFSM.GameEnd);
         Do("wait 2");
         Assert.False(GameGUIFSM.GameEnd);
@@ -76,10 +89,8 @@ public class FlowTests : Game
     [Fact]
     public void EachCarSizesTheBikeCollider()
     {
-        Do("tap Play", "tap MoveRight", "wait 1");
-        GameGUIFSM.CarsUnlockNum = 1;
-        Gui.Lock.SetActive(false);
-        Do("tap MoveLeft", "wait 1", "tap MoveRight", "wait 1", "tap OK");
+        Fresh("Cars=1\n");
+        Do("tap Play", "tap MoveRight", "wait 1", "tap OK");
         var box = (BoxCollider)Bike.collider;
         Assert.True(Bike.CarstoRide[1].activeSelf);
         Assert.Equal(new Vector3(2.0f, 2, 4.1f), box.size);
@@ -90,7 +101,7 @@ public class FlowTests : Game
     public void TheHintShowsOnlyInTheFirstSession()
     {
         EndRide();
-        Do("tap Restart", "wait 8");
+        Do("tap Restart", "wait 5.5");
         Assert.False(Gui.TapToSpeed.activeSelf);
     }
 
@@ -118,10 +129,14 @@ public class FlowTests : Game
         Assert.StartsWith("menu |", Do("tap PauseHome"));
         Assert.Equal(1, Pref("Coins"));
         Assert.True(Pref("HiScore") >= 500);
-        Assert.Equal("hidden", AdmofiAndroid.banner);
+        Assert.Contains("Admofi: banner hidden", log.ToString());
 
-        Do("tap Play", "tap OK", "wait 2.1", "tap Pause");
+        Do("tap Play", "tap OK", "wait 2.1");
+        Bike.transform.position = new Vector3(0, 3, 1033);
+        Do("hit Coins1/Coin0", "wait 0.1", "tap Pause");
         Assert.StartsWith("ride |", Do("tap PauseReplay"));
+        Assert.Equal(2, Pref("Coins"));
+        Assert.True(Pref("HiScore") >= 1000);
         Assert.Equal(33, Bike.transform.position.z, 1);
         Assert.Equal(1, Time.timeScale);
         Do("wait 2.1");
@@ -131,6 +146,7 @@ public class FlowTests : Game
     [Fact]
     public void RestartHomeAndCarReload()
     {
+        Fresh("Cars=1\n");
         EndRide();
         Assert.StartsWith("ride |", Do("tap Restart"));
         Assert.Equal(33, Bike.transform.position.z, 1);
@@ -139,12 +155,14 @@ public class FlowTests : Game
 
         EndRide();
         Assert.StartsWith("menu |", Do("tap Home"));
-        Assert.Equal("hidden", AdmofiAndroid.banner);
+        Assert.Contains("Admofi: banner hidden", log.ToString());
 
-        Do("tap Play", "tap MoveRight", "wait 1", "tap MoveLeft", "wait 1");
-        EndRide();
+        Do("tap Play", "tap MoveRight", "wait 1", "tap OK", "wait 2.1");
+        RunDry();
+        Do("tap Skip", "wait 4");
         Assert.StartsWith("cars |", Do("tap Car"));
-        Assert.True(Gui.carsToSelect[0].activeSelf);
+        Assert.True(Gui.carsToSelect[1].activeSelf);
+        Assert.False(Gui.carsToSelect[0].activeSelf);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Test helper: each test gets a fresh scene from the start's Host, its own PlayerPrefs file, the
 // static fields of the scripts and the engine stand-in as they were before any test, and the log.
+// The PlayerPrefs file goes when the test ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +13,16 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Game
+public abstract class Game : IDisposable
 {
     static List<KeyValuePair<FieldInfo, object>> statics;
+    readonly string prefsFile = Path.GetTempFileName();
     protected Host host;
     protected StringWriter log;
 
     protected Game() { Fresh(""); }
+
+    public void Dispose() { File.Delete(prefsFile); }
 
     /// <summary>A new run of the program on a PlayerPrefs file that holds these lines.</summary>
     protected void Fresh(string prefs)
@@ -35,9 +39,8 @@ public abstract class Game
             else if (now is Array) Array.Clear((Array)now, 0, ((Array)now).Length);
             else if (now != null && now.GetType().GetMethod("Clear", Type.EmptyTypes) != null) now.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(now, null);
         }
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, prefs);
-        Environment.SetEnvironmentVariable("PLAYERPREFS", file);
+        File.WriteAllText(prefsFile, prefs);
+        Environment.SetEnvironmentVariable("PLAYERPREFS", prefsFile);
         Console.SetError(log = new StringWriter());
         UnityEngine.Random.seed = 7;
         host = new Host();

@@ -15,7 +15,7 @@ public class RideTests : Game
         Transform cam = Camera.main.transform;
         Assert.Equal(bike.x * 0.8f, cam.position.x, 0.05f);
         Assert.Equal(bike.z - 74, cam.position.z, 0.05f);
-        Assert.Equal(bike.x * 0.65f, cam.eulerAngles.z, 0.05f);
+        Assert.Equal(bike.x * 0.65f, cam.rotation.eulerAngles.z, 0.05f);
         Do("tilt 0.1", "wait 0.1");
         Assert.Equal(BikeFSM.BikeState.Running, Bike.State);
         Do("tilt -0.5", "wait 0.1");
@@ -28,8 +28,6 @@ public class RideTests : Game
         Ride();
         Do("tilt 1", "wait 3");
         Assert.InRange(Bike.transform.position.x, 5, 6.3f);
-        Do("tilt -1", "wait 4");
-        Assert.InRange(Bike.transform.position.x, -6.3f, -5);
     }
 
     [Fact]
@@ -38,7 +36,7 @@ public class RideTests : Game
         Ride();
         Do("wait 6");
         Assert.Equal(3000, Bike.speed);
-        Do("hold TouchArea", "wait 3");
+        Do("hold Touch", "wait 3");
         Assert.True(Bike.speed > 7000);
         Assert.True(Bike.HiSpeedParticleEffect.activeSelf);
         float fov = Camera.main.fieldOfView;

@@ -13,7 +13,7 @@ public class TrafficTests : Game
 
     static Vehicle Civilian()
     {
-        return Moving().First(v => v.tag != "Police" && v.tag != "Ramp" && !v.name.StartsWith("_"));
+        return Moving().First(v => v.tag != "Police" && !v.name.StartsWith("_"));
     }
 
     /// <summary>A police car on the road, placed ahead as the traffic placement would if none was drawn.</summary>
@@ -32,6 +32,7 @@ public class TrafficTests : Game
     [Fact]
     public void TrafficIsPlacedAheadInChangingLanesAndDrivesForward()
     {
+        Assert.All(Bike.Police_ref.vm.vehicles, v => Assert.Contains(v.tag, new[] { "Police", "Civic", "Truck", "MiniTruck" }));
         Do("wait 0.9");
         Assert.Empty(Moving());
         Do("wait 0.2");
@@ -65,13 +66,13 @@ public class TrafficTests : Game
         Assert.NotEqual(blink, car.BlinkLeft.activeSelf);
         Do("wait 0.9");
         Assert.True(car.transform.position.x < 3.5f);
-        Assert.True(car.transform.eulerAngles.y > 300);
+        Assert.True(car.transform.rotation.eulerAngles.y > 300);
 
         Vehicle police = Police();
-        police.transform.position = new Vector3(-4, 0, police.transform.position.z);
-        Bike.transform.position = new Vector3(3, 2.98f, Bike.transform.position.z);
+        police.transform.position = new Vector3(4, 0, police.transform.position.z);
+        Bike.transform.position = new Vector3(5.5f, 2.98f, Bike.transform.position.z);
         Do("hit " + police.name + "/LaneCrossSensor", "wait 1");
-        Assert.True(police.transform.position.x > -3.5f);
+        Assert.True(police.transform.position.x > 4.5f);
         Assert.True(police.BlueLight.activeSelf ^ police.RedeLight.activeSelf);
     }
 
@@ -97,7 +98,7 @@ public class TrafficTests : Game
         Assert.DoesNotContain("Watch", words[4]);
         Assert.DoesNotContain("Idiot=", host.Screen());
         Assert.DoesNotContain("Horn", log.ToString());
-        Do("hold TouchArea", "wait 3");
+        Do("hold Touch", "wait 3");
         car.gameObject.layer = LayerMask.NameToLayer("ObstacleLayer");
         car.transform.position = new Vector3(Bike.transform.position.x + 1, 0, car.transform.position.z);
         Do("hit CloseSensor " + car.name);
@@ -169,7 +170,7 @@ public class TrafficTests : Game
         Assert.Same(Gui.Missilescollection[1], bullet);
         Assert.True(bullet.transform.position.z > Bike.transform.position.z);
         Do("tap ShootArea");
-        Assert.Single(Gui.Missilescollection.Where(b => b.activeSelf));
+        Assert.Single(Gui.Missilescollection, b => b.activeSelf);
         Do("wait 0.2", "tap ShootArea");
         Assert.Equal(2, Gui.Missilescollection.Count(b => b.activeSelf));
         float z = bullet.transform.position.z;
@@ -208,6 +209,8 @@ public class TrafficTests : Game
         Do("tap Banana", "hit Bullet " + police.name);
         Assert.Equal(gas + 100, Gui.GasCount);
         Assert.True(Gui.ChunksPolice[1].activeSelf);
+        Material chunk = Gui.ChunksPolice[1].transform.GetChild(0).renderer.material;
+        Assert.Contains(chunk, ShaderMover.shadMovInstance.allMat);
         Do("wait 1");
         GameObject can = Gui.GasCans[0];
         Assert.True(can.activeSelf);
@@ -215,6 +218,7 @@ public class TrafficTests : Game
         Assert.Contains("DonotShoot=Shoot Cops to get Gas", Do("wait 0.5"));
         Assert.Equal(3, Gui.copMesCount);
         Assert.True(!can.activeSelf || Mathf.Abs(can.transform.position.z - Bike.transform.position.z) < distance);
+        Assert.DoesNotContain(chunk, ShaderMover.shadMovInstance.allMat);
     }
 
     [Fact]
@@ -246,7 +250,7 @@ public class TrafficTests : Game
         Transform peel = Find("BananaPeel").transform;
         Do("send BananaPeel ThrowBanana", "wait 0.5");
         Assert.True(peel.position.z > 100);
-        Assert.NotEqual(0, peel.eulerAngles.y);
+        Assert.NotEqual(0, peel.rotation.eulerAngles.y);
         Do("wait 2.6");
         Assert.Equal(new Vector3(0, 1, 40), peel.position);
         Assert.True(peel.rigidbody.isKinematic);

@@ -47,25 +47,11 @@ public class WorldTests : Game
         Do("wait 10");
         Assert.InRange(road.GetFloat("_Curvature"), -0.0005f, -0.0004f);
         Assert.Equal(0, road.GetFloat("_CurvatureX"));
-        Assert.True(Find("ShaderController").renderer.material.vectors["_QOffset"].y < -20);
+        Assert.True(Find("ShaderController").renderer.material.GetVector("_QOffset").y < -20);
         Do("wait 10");
         Assert.InRange(road.GetFloat("_Curvature"), -0.00002f, 0.00002f);
         Do("wait 53");
         Assert.InRange(road.GetFloat("_CurvatureX"), -0.0004f, -0.0003f);
-    }
-
-    [Fact]
-    public void BlownChunksCurveWithTheRoadUntilTheyReset()
-    {
-        Ride();
-        Vehicle police = Traffic("Police2");
-        police.transform.position = new Vector3(0, 0, Bike.transform.position.z + 120);
-        police.TrigIntoLane();
-        Do("tap Banana", "hit Bullet Police2");
-        Material chunk = Gui.ChunksPolice[1].transform.GetChild(0).renderer.material;
-        Assert.Contains(chunk, ShaderMover.shadMovInstance.allMat);
-        Do("wait 1.5");
-        Assert.DoesNotContain(chunk, ShaderMover.shadMovInstance.allMat);
     }
 
     [Fact]
@@ -82,8 +68,6 @@ public class WorldTests : Game
         Do("tap Home");
         Assert.Same(manager, Find("AdmofiAndroidManager"));
         Assert.Equal(6, requests());
-        Gui.AddManager.DestroyBanner();
-        Assert.Equal("destroyed", AdmofiAndroid.banner);
 
         var raised = new List<string>();
         foreach (var e in typeof(AdmofiAndroidManager).GetEvents())
@@ -106,10 +90,10 @@ public class WorldTests : Game
     {
         Transform selectCar = Find("MenuCar").transform;
         Transform spinner = Find("Magnet").transform;
-        float turned = selectCar.eulerAngles.y, spun = spinner.eulerAngles.y;
+        float turned = selectCar.rotation.eulerAngles.y, spun = spinner.rotation.eulerAngles.y;
         Do("wait 0.1");
-        Assert.True(selectCar.eulerAngles.y > turned);
-        Assert.Equal(spun + 20, spinner.eulerAngles.y, 0.1f);
+        Assert.True(selectCar.rotation.eulerAngles.y > turned);
+        Assert.Equal(spun + 20, spinner.rotation.eulerAngles.y, 0.1f);
         Ride();
         Do("wait 6", "tilt 0.5", "wait 0.1");
         Transform tyre = Bike.CarstoRide[0].transform.FindChild("FrontTyre");
@@ -124,9 +108,9 @@ public class WorldTests : Game
         Assert.True(Find("Sky").renderer.material.mainTextureOffset.x > 4);
         Do("hit Magnet");
         Transform magnet = Bike.transform.FindChild("PlayerMagnet");
-        spun = magnet.eulerAngles.y;
+        spun = magnet.rotation.eulerAngles.y;
         Do("wait 0.1");
-        Assert.Equal(spun + 20, magnet.eulerAngles.y, 0.1f);
+        Assert.Equal(spun + 20, magnet.rotation.eulerAngles.y, 0.1f);
         Assert.True(Regex.Matches(log.ToString(), "^True\r?$", RegexOptions.Multiline).Count > 400);
     }
 

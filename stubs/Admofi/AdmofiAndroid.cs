@@ -1,7 +1,7 @@
 // Stand-in for the Admofi ad SDK's C# side (not the SDK): no network and no ads. A requested
 // interstitial slot becomes ready at once and the SDK calls back the GameObject named
 // "AdmofiAndroidManager" with onAdmAdReadyInterstitial; showing a ready slot uses it up and calls
-// back onAdmCompleted. Banner calls keep the banner's state and write it to the log.
+// back onAdmCompleted. Banner calls write the banner's state to the log.
 using UnityEngine;
 
 public enum AdmofiAdPlacement { TOP }
@@ -9,9 +9,6 @@ public enum AdmofiAdPlacement { TOP }
 public static class AdmofiAndroid
 {
     static readonly bool[] ready = new bool[4];
-
-    /// <summary>"none", "shown at the top", "hidden" or "destroyed".</summary>
-    public static string banner = "none";
 
     static void Callback(string method)
     {
@@ -46,11 +43,7 @@ public static class AdmofiAndroid
     public static bool isReadyInterstitalAd3() { return ready[2]; }
     public static bool isReadyInterstitalAd4() { return ready[3]; }
 
-    static void Banner(string state)
-    {
-        banner = state;
-        Debug.Log("Admofi: banner " + state);
-    }
+    static void Banner(string state) { Debug.Log("Admofi: banner " + state); }
 
     public static void createBanner(string adUnitId, AdmofiAdPlacement placement) { Banner("shown at the " + placement.ToString().ToLower()); }
     public static void hideBanner(bool hide) { Banner(hide ? "hidden" : "shown"); }

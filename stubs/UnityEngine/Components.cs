@@ -18,11 +18,12 @@ namespace UnityEngine
     {
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
-        public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
+        public Vector4 GetVector(string name) { Vector4 v; vectors.TryGetValue(name, out v); return v; }
         /// <summary>Only the main texture ("_MainTex") is called for; it is mainTextureOffset.</summary>
         public void SetTextureOffset(string name, Vector2 offset)
         {
@@ -53,8 +54,7 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public bool isPlaying;
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     public class ParticleSystem : Component

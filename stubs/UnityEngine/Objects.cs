@@ -62,7 +62,7 @@ namespace UnityEngine
                 bool engine = type.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || !(engine || f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engine || f.IsPublic)) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
             }
@@ -107,9 +107,6 @@ namespace UnityEngine
             go.transform.root.gameObject.keep = true;
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
 
     public class GameObject : Object
     {
@@ -220,8 +217,6 @@ namespace UnityEngine
         public Collider collider { get { return owner.collider; } }
         public Camera camera { get { return owner.camera; } }
         public AudioSource audio { get { return owner.audio; } }
-        public Animation animation { get { return owner.animation; } }
-        public ParticleSystem particleSystem { get { return owner.particleSystem; } }
     }
 
     public class Behaviour : Component
@@ -280,8 +275,6 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
-
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name) { return children.Find(c => c.name == name); }
@@ -324,13 +317,11 @@ namespace UnityEngine
         internal int resumeFrame;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

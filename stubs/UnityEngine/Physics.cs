@@ -7,21 +7,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
 
     [Flags]
     public enum RigidbodyConstraints
     {
         None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeRotation = 112, FreezeAll = 126
     }
 
     public class Rigidbody : Component
     {
         internal static readonly List<Rigidbody> all = new List<Rigidbody>();
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public float mass = 1;
         public float drag;
         public bool isKinematic;
@@ -32,15 +30,13 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            if (mode == ForceMode.Force || mode == ForceMode.Impulse) force = force / mass;
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force = force * Time.fixedDeltaTime;
+            force = force / mass;
+            if (mode == ForceMode.Force) force = force * Time.fixedDeltaTime;
             velocity += force;
         }
 
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-        {
-            if (!isKinematic) angularVelocity += torque / mass;
-        }
+        /// <summary>No rotation dynamics: torque turns nothing.</summary>
+        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { }
 
         internal static void Step(float dt)
         {

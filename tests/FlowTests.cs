@@ -157,9 +157,8 @@ public class FlowTests : Game
         Assert.StartsWith("menu |", Do("tap Home"));
         Assert.Contains("Admofi: banner hidden", log.ToString());
 
-        Do("tap Play", "tap MoveRight", "wait 1", "tap OK", "wait 2.1");
-        RunDry();
-        Do("tap Skip", "wait 4");
+        Do("tap Play", "tap MoveRight", "wait 1");
+        EndRide(); // on the cars screen its Play tap finds nothing; its OK rides car 1
         Assert.StartsWith("cars |", Do("tap Car"));
         Assert.True(Gui.carsToSelect[1].activeSelf);
         Assert.False(Gui.carsToSelect[0].activeSelf);

@@ -649,7 +649,7 @@ public class GameGUIFSM : MonoBehaviour
                     scoreText.text= currentScore.ToString() + " m";
 
                     GasLeft = GasCount - (startTime * 100);
-                    if (GasLeft < 101 && !bike.EmptyGas)
+                    if (GasLeft < 1 && !bike.EmptyGas)
                     {
                         bike.EmptyGas = true;
                         InvokeRepeating("GasFillerBlink", 1, .2f);
@@ -716,7 +716,6 @@ public class GameGUIFSM : MonoBehaviour
     public void BoughtGasContinue()
     {
 
-        Time.timeScale = 1;
         if (CoinsCollected >= BuyGasCoins)
         {
 
@@ -740,6 +739,7 @@ public class GameGUIFSM : MonoBehaviour
                 BuyGasText.text = "Less coins \n to \n Buy";
           return;
         }
+        Time.timeScale = 1;
        CoinsAtBuyGas.SetActive(true);
 
         BuyGas.SetActive(false);

@@ -519,9 +519,9 @@ public class Vehicle : MonoBehaviour
 		
 		StartMove = false;
 	
-		if (gameObject.name == "_LastVehicle")
+		if (gameObject.name.StartsWith("_LastVehicle"))
 		{
-			gameObject.name = " ";
+			gameObject.name = gameObject.name.Split('$')[1];
 			Invoke("CallPlaceVehicles", 3);
 		}
 		ResetVehicle();
@@ -568,6 +568,10 @@ public class Vehicle : MonoBehaviour
 		}
 		
 		ChunksObj.SetActive(false);
+		if (tag != "Police")
+		{
+			Destroy(ChunksObj);
+		}
 		
 		
 		ResetVehicle();
@@ -645,7 +649,7 @@ public class Vehicle : MonoBehaviour
 		
 		if (!notReady)
 		{
-			if (rigidbody.isKinematic)
+			if (!rigidbody.isKinematic)
 			{
 					rigidbody.velocity = Vector3.zero;
 			}

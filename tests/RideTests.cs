@@ -147,6 +147,7 @@ public class RideTests : Game
         Gui.CoinsCollected = 499;
         Assert.Contains("BuyGasText=Less coins to Buy", Do("tap BuyGas"));
         Assert.True(Gui.BuyGas.activeSelf);
+        Assert.Equal(0, Time.timeScale);
         Assert.Equal(1000, Gui.GasCount);
         Do("tap Skip", "wait 1.1");
         Assert.True(Bike.Police_ref.PoliceEnds);

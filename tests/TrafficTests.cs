@@ -198,6 +198,7 @@ public class TrafficTests : Game
         Assert.True(car.rendrer.gameObject.activeSelf);
         Assert.True(car.collider.enabled);
         Assert.False(chunks.gameObject.activeSelf);
+        Assert.False(chunks.gameObject, "a civilian's chunks are destroyed");
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class WorldTests : Game
     {
         Ride();
         TrackManager tracks = Find("VehicleManager").GetComponent<TrackManager>();
+        Find("Track_A/NextTrackSensor").transform.rotation = Quaternion.Euler(0, 180, 0);
         Do("hit Track_A/NextTrackSensor");
         int patch = Array.FindIndex(tracks.PatchWorlds, p => p.transform.position == new Vector3(0, 0, 256));
         Assert.InRange(patch, 0, 2);

@@ -100,6 +100,21 @@ namespace UnityEngine
             return found.ToArray();
         }
 
+        /// <summary>Destroys a GameObject with its children at once (Unity does it at the frame's end).</summary>
+        public static void Destroy(Object obj)
+        {
+            var go = (GameObject)obj;
+            go.transform.parent = null;
+            DestroyTree(go);
+            Rigidbody.all.RemoveAll(r => r.destroyed);
+        }
+
+        static void DestroyTree(GameObject go)
+        {
+            PlayerLoop.Forget(go);
+            foreach (Transform child in go.transform.children) DestroyTree(child.gameObject);
+        }
+
         /// <summary>Keeps the object (a component keeps its GameObject) when a level loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
@@ -280,7 +295,6 @@ namespace UnityEngine
         public Transform FindChild(string name) { return children.Find(c => c.name == name); }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public void Translate(Vector3 v) { position += rotation * v; }
         public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }

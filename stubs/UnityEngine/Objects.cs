@@ -106,7 +106,6 @@ namespace UnityEngine
             var go = (GameObject)obj;
             go.transform.parent = null;
             DestroyTree(go);
-            Rigidbody.all.RemoveAll(r => r.destroyed);
         }
 
         static void DestroyTree(GameObject go)

@@ -221,7 +221,7 @@ public class BikeFSM : MonoBehaviour {
 	
 	public void SetTheselectedCartoRide(){
 		CarstoRide[GameGUIFSM.ActiveCarNum].SetActive(true);
-		BoxCollider boxC=((BoxCollider)collider);
+		BoxCollider boxC=(BoxCollider)collider;
 		switch(GameGUIFSM.ActiveCarNum){
 		case 0:
 			boxC.size=new Vector3(2.6f,2,7.2f);

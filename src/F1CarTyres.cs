@@ -25,7 +25,7 @@ public class F1CarTyres : MonoBehaviour {
 			CurRot=myTransform.localRotation.eulerAngles;
 			CurRot.x+=GameGUIFSM.Instance.bike.speed*0.003f;
 			if(CurRot.x>=90){
-				CurRot.x=0;;
+				CurRot.x=0;
 			}
 			if(FrontTyre){
 				CurRot.y=Input.acceleration.x*40;

@@ -670,7 +670,7 @@ public class GameGUIFSM : MonoBehaviour
                     {
                         GasText.text = (GasLeft * .01f) + " Can";
                         GasFillerScale = GasRefill.transform.localScale;
-                        GasFillerScale.x = ((float)GasLeft * .0004f);
+                        GasFillerScale.x = GasLeft * .0004f;
                         GasFillerScale.x = Mathf.Clamp(GasFillerScale.x, 0, 1.0f);
                         
 
@@ -769,8 +769,7 @@ public class GameGUIFSM : MonoBehaviour
         {
             DonotShoot.SetActive(false);
         }
-        int TotalCoins = CoinsCollected + TotalCoinsCollected;
-        TotalCoinsAtBuyGasText.text = TotalCoins.ToString();
+        TotalCoinsAtBuyGasText.text = (CoinsCollected + TotalCoinsCollected).ToString();
         CoinsAtBuyGas.SetActive(false);
         BuyGasText.text = "Buy Gas \n to \n continue";
         BuyGasCoinText.text = "x " + BuyGasCoins.ToString();

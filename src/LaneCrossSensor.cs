@@ -14,7 +14,7 @@ public class LaneCrossSensor : MonoBehaviour
             if (!sensed)
             {
                 sensed = true;
-                (transform.parent.GetComponent<Vehicle>() as Vehicle).LanCrossActive();
+                transform.parent.GetComponent<Vehicle>().LanCrossActive();
                 Invoke("ResetSense", 3);
             }
             

@@ -25,20 +25,16 @@ public class NextTrackSensor : MonoBehaviour
                     case TrackState.None:
                         break;
                     case TrackState.On_Track_A:
-                        Vector3 A = endPoint.position;
-                        manager.PlaceNexTrack(A , TrackManager.TrackName.Track_A); 
+                        manager.PlaceNexTrack(endPoint.position, TrackManager.TrackName.Track_A); 
                         break;
                     case TrackState.On_Track_B:
-                        Vector3 B = endPoint.position;
-                        manager.PlaceNexTrack(B, TrackManager.TrackName.Track_B); 
+                        manager.PlaceNexTrack(endPoint.position, TrackManager.TrackName.Track_B); 
                         break;
                     case TrackState.On_Track_C:
-                        Vector3 C = endPoint.position;
-                        manager.PlaceNexTrack(C, TrackManager.TrackName.Track_C); 
+                        manager.PlaceNexTrack(endPoint.position, TrackManager.TrackName.Track_C); 
                         break;
                     case TrackState.On_Track_D:
-                        Vector3 D = endPoint.position;
-                        manager.PlaceNexTrack(D, TrackManager.TrackName.Track_D); 
+                        manager.PlaceNexTrack(endPoint.position, TrackManager.TrackName.Track_D); 
                         break;
                     default:
                         break;

@@ -223,8 +223,7 @@ public class VehicleManager : MonoBehaviour
 				// pass.
 				if (c == bikeCount - 6) {
 		
-						string ivr = randomVehicle.name;
-						randomVehicle.name = "_LastVehicle$" + ivr;
+						randomVehicle.name = "_LastVehicle$" + randomVehicle.name;
 				}
 
 			}

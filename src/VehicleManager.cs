@@ -159,12 +159,12 @@ public class VehicleManager : MonoBehaviour
 	/// first call: the start is z 70, the first car lands at 120–139, and each later car is 50–69
 	/// further on.
 	/// </summary>
-	public void PlaceNCarsRandomlyOnTrack(int bikeCount)
+	public void PlaceNCarsRandomlyOnTrack(int carCount)
 	{
 		try
 		{
 			// This is a guard only; no car is placed in this case.
-			if(bikeCount > vehicles.Count)	{		//out of border cont control!
+			if(carCount > vehicles.Count)	{		//out of border cont control!
 				Debug.LogError("requested bike count is more than list count!");
 				return;
 			}
@@ -175,7 +175,7 @@ public class VehicleManager : MonoBehaviour
 			initialPos.z += dist;
 		
 			// for N trys!
-			for (int c=0; c < bikeCount; c++) 
+			for (int c=0; c < carCount; c++) 
 			{
 				// Integer Range excludes 70, so each step is 50 to 69 units.
 				initialPos.z += 	UnityEngine.Random.Range(50,  70);
@@ -195,9 +195,9 @@ public class VehicleManager : MonoBehaviour
 				// Police vehicles always turn on their LaneCrossSensor child.
 				if (randomVehicle.tag == "Police") {
 			
-						GameObject tempVeh = randomVehicle.transform.FindChild ("LaneCrossSensor").gameObject;
-						if (tempVeh) {
-								tempVeh.SetActive (true);
+						GameObject laneCrossSensor = randomVehicle.transform.FindChild ("LaneCrossSensor").gameObject;
+						if (laneCrossSensor) {
+								laneCrossSensor.SetActive (true);
 						}
 				} else if (c % 3 == 0 || c % 5 == 0) {
 						// Other vehicles may turn it on when c is a multiple of 3 or 5, c is above
@@ -206,9 +206,9 @@ public class VehicleManager : MonoBehaviour
 						if (c > 1 && randomVehicle.tag != "Ramp" && UnityEngine.Random.Range (0, 2) == 1) {
 
 								try {
-										GameObject temp = randomVehicle.transform.FindChild ("LaneCrossSensor").gameObject;
-										if (temp) {
-												temp.SetActive (true);
+										GameObject laneCrossSensor = randomVehicle.transform.FindChild ("LaneCrossSensor").gameObject;
+										if (laneCrossSensor) {
+												laneCrossSensor.SetActive (true);
 										}
 
 								} catch (Exception o) {
@@ -221,7 +221,7 @@ public class VehicleManager : MonoBehaviour
 				// The sixth-from-last car gets a name prefix. With trafficDensity 30, that is
 				// index 24. The prefix is added again if the same object is renamed on a later
 				// pass.
-				if (c == bikeCount - 6) {
+				if (c == carCount - 6) {
 		
 						randomVehicle.name = "_LastVehicle$" + randomVehicle.name;
 				}

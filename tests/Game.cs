@@ -57,12 +57,18 @@ public abstract class Game : IDisposable
     /// <summary>Play, OK on car 0, and the 2 s until the game runs.</summary>
     protected string Ride() { return Do("tap Play", "tap OK", "wait 2.1"); }
 
-    /// <summary>A ride on this much gas that runs dry, is skipped, and ends.</summary>
-    protected string EndRide(int gas = 1000)
+    /// <summary>A ride on this much gas, played until it runs dry.</summary>
+    protected string RideUntilDry(int gas = 1000)
     {
         Gui.GasCount = gas;
         Ride();
-        RunDry();
+        return RunDry();
+    }
+
+    /// <summary>A ride on this much gas that runs dry, is skipped, and ends.</summary>
+    protected string EndRide(int gas = 1000)
+    {
+        RideUntilDry(gas);
         return Do("tap Skip", "wait 4");
     }
 

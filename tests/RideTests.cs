@@ -105,9 +105,7 @@ public class RideTests : Game
     [Fact]
     public void BuyingGasPaysFromRunCoinsFirstAndTheGameEndSavesTheRest()
     {
-        Gui.GasCount = 1000;
-        Ride();
-        RunDry();
+        RideUntilDry();
         Gui.CoinsCollected = 1500;
         Do("tap BuyGas");
         Assert.False(Gui.BuyGas.activeSelf);
@@ -126,9 +124,7 @@ public class RideTests : Game
     public void BuyingGasTakesTheRestFromSavedCoins()
     {
         Fresh("Coins=1500\n");
-        Gui.GasCount = 1000;
-        Ride();
-        RunDry();
+        RideUntilDry();
         Gui.CoinsCollected = 200;
         Do("tap BuyGas");
         Assert.Equal(0, Gui.CoinsCollected);
@@ -141,9 +137,7 @@ public class RideTests : Game
     public void TooFewCoinsCannotBuyAndSkipBringsThePolice()
     {
         Fresh("Coins=500\n");
-        Gui.GasCount = 1000;
-        Ride();
-        RunDry();
+        RideUntilDry();
         Gui.CoinsCollected = 499;
         Assert.Contains("BuyGasText=Less coins to Buy", Do("tap BuyGas"));
         Assert.True(Gui.BuyGas.activeSelf);
